@@ -32,11 +32,10 @@ namespace DRAVEVIO.Robotics.Tps.Settings
                 _dclFile = new DRAVEVIO.Robotics.Dcl.FileSystem();
                 // Path to the controller copy, for example INTERNAL + "/FPConfigurations.xml".
                 _confUrl = _dclFile.GetEnvironmentVariable("INTERNAL") + "/" + _IOCONF;
-                // Local working copy next to the executing assembly. CodeBase is a URI, so the
-                // directory can keep a "file:" prefix.
+                // Local working copy next to the executing assembly.
                 _fpFileUrl = String.Format("{0}/FPIOConf.xml", 
                                 System.IO.Path.GetDirectoryName(
-                                System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase));
+                                System.Reflection.Assembly.GetExecutingAssembly().Location));
             }
             catch (GeneralException gex)
             {
@@ -63,7 +62,7 @@ namespace DRAVEVIO.Robotics.Tps.Settings
                     String fileName = value.Substring(value.LastIndexOf("/"));
                     _fpFileUrl = String.Format("{0}/{1}",
                                     System.IO.Path.GetDirectoryName(
-                                    System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase),
+                                    System.Reflection.Assembly.GetExecutingAssembly().Location),
                                     fileName);
                     // _confUrl is assigned last, so a failed split leaves both paths unchanged.
                     _confUrl = value;
@@ -212,7 +211,7 @@ namespace DRAVEVIO.Robotics.Tps.Settings
                 // still has the input open while writing.
                 String newFile = String.Format("{0}/{1}",
                                     System.IO.Path.GetDirectoryName(
-                                    System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase),
+                                    System.Reflection.Assembly.GetExecutingAssembly().Location),
                                     "cConf.xml");
                 writer = new XmlTextWriter(newFile, System.Text.Encoding.UTF8);
                 writer.Formatting = Formatting.Indented;
@@ -318,7 +317,7 @@ namespace DRAVEVIO.Robotics.Tps.Settings
                 {
                     newFile = String.Format("{0}/{1}",
                                 System.IO.Path.GetDirectoryName(
-                                System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase),
+                                System.Reflection.Assembly.GetExecutingAssembly().Location),
                                 "cConf.xml");
                 }
                 else

@@ -504,9 +504,8 @@ namespace DRAVEVIO.Robotics.Tps.Settings
                     //   \Program files\DRAVEVIO Robotics\RobotStudio 5.0(.1)\Bin\ and NOT the path to Tps.SystemSettings.dll
 
 
-                    string exeDir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
-                    // CodeBase is a URI, so exeDir may keep a "file:" prefix. Paths are built with
-                    // "/" as the separator.
+                    string exeDir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
+                    // Paths are built with "/" as the separator.
                     string fpSettingsDefautl = string.Format("{0}/FPSystemDefault.xml", exeDir);
 
                     // Generate local data
