@@ -1,0 +1,61 @@
+using System.IO;
+using DRAVEVIO.Robotics.Tps.Settings;
+using Xunit;
+
+namespace DRAVEVIO.Robotics.Tps.Tests
+{
+    public class StoreTests : SettingsTest
+    {
+        [Fact]
+        public void FirstStartMigratesLegacyHomeFiles()
+        {
+            File.WriteAllText(Path.Combine(Home, "FPSystem.xml"),
+                "<FPSystem>\n  <UASViewLevel value=\"Grey\" textID=\"%VIEW%\" />\n" +
+                "  <APPLICATIONDATA id=\"DefaultPath\">\n    <DATA property=\"RapidPrograms\" value=\"/hd/progs\" />\n  </APPLICATIONDATA>\n</FPSystem>");
+            File.WriteAllText(Path.Combine(Home, "progKeys.xml"),
+                "<ProgrammableKeys>\n  <key name=\"1\" type=\"Output\" allowInAuto=\"true\" target=\"do1\" />\n</ProgrammableKeys>");
+
+            TpsFPSystemSettings store = new TpsFPSystemSettings(string.Empty);
+            Assert.Equal("Grey", store.GetProperty("UASViewLevel", "level"));
+            Assert.Equal("%VIEW%", store.GetProperty("UASViewLevel", "text"));
+            Assert.Equal("/hd/progs", store.GetProperty("DefaultPath", "RapidPrograms"));
+            Assert.Equal("Output", store.GetProperty("Programmable 1", "type"));
+            Assert.False(File.Exists(Path.Combine(Home, "FPSystem.xml")));
+            Assert.False(File.Exists(Path.Combine(Home, "progKeys.xml")));
+
+            NewStart();
+            store = new TpsFPSystemSettings(string.Empty);
+            Assert.Equal("Grey", store.GetProperty("UASViewLevel", "level"));
+            Assert.Equal("do1", store.GetProperty("Programmable 1", "target"));
+            Assert.Equal("/hd/progs", new FPDefPathSysSettings().RapidProgramsPath);
+        }
+
+        [Fact]
+        public void UserFallsBackToDefaultAndBothSurviveNewStart()
+        {
+            TpsFPSystemSettings all = new TpsFPSystemSettings(string.Empty);
+            TpsFPSystemSettings alice = new TpsFPSystemSettings("alice");
+            all.SetProperty("Panel", "colour", "blue");
+            all.SetProperty("Panel", "size", "large");
+            Assert.Equal("blue", alice.GetProperty("Panel", "colour"));
+            Assert.Null(alice.GetProperty("Panel", "unknown"));
+
+            alice.SetProperty("Panel", "colour", "red");
+            alice.SetProperty("Panel", "layout", "<grid rows=\"2\"><cell /></grid>", TpsFPSystemSettingsType.XMLData);
+            alice.SetProperty("Panel", "note", "after the layout");
+            Assert.Equal("red", alice.GetProperty("Panel", "colour"));
+            Assert.Equal("blue", all.GetProperty("Panel", "colour"));
+            alice.StoreSettings();
+
+            NewStart();
+            all = new TpsFPSystemSettings(string.Empty);
+            alice = new TpsFPSystemSettings("alice");
+            Assert.Equal("blue", all.GetProperty("Panel", "colour"));
+            Assert.Equal("red", alice.GetProperty("Panel", "colour"));
+            Assert.Equal("large", alice.GetProperty("Panel", "size"));
+            Assert.Equal("<grid rows=\"2\"><cell /></grid>", alice.GetProperty("Panel", "layout"));
+            Assert.Equal("after the layout", alice.GetProperty("Panel", "note"));
+            Assert.Null(all.GetProperty("Panel", "layout"));
+        }
+    }
+}
