@@ -57,5 +57,41 @@ namespace DRAVEVIO.Robotics.Tps.Tests
             Assert.Equal("after the layout", alice.GetProperty("Panel", "note"));
             Assert.Null(all.GetProperty("Panel", "layout"));
         }
+
+        [Fact]
+        public void DefaultFileIdsMergeWithStoredOnes()
+        {
+            string defaults = Path.Combine(Path.GetDirectoryName(typeof(TpsFPSystemSettings).Assembly.Location), "FPSystemDefault.xml");
+            string original = File.ReadAllText(defaults);
+            try
+            {
+                File.WriteAllText(defaults, "<FPSystem>\n  <UASViewLevel value=\"Msg\" />\n  <APPLICATIONDATA id=\"DefaultPath\">\n" +
+                    "    <DATA property=\"BackupRestore\" value=\"/bk/default\" />\n  </APPLICATIONDATA>\n</FPSystem>");
+                File.WriteAllText(Path.Combine(Home, "FPSystem.xml"), "<FPSystem><UASViewLevel value=\"Hide\" /></FPSystem>");
+                FPBackRestoreSysSettings backup = new FPBackRestoreSysSettings();
+                Assert.Equal("/bk/default", backup.DefaultPath);
+                backup.SetAndStoreLastPath("/tmp/bk1");
+
+                NewStart();
+                backup = new FPBackRestoreSysSettings();
+                Assert.Equal("/tmp/bk1", backup.LastPath);
+                Assert.Equal("/bk/default", backup.DefaultPath);
+                new FPDefPathSysSettings().SetAndStoreBackupRestoreDefPath("/mine");
+
+                File.WriteAllText(defaults, "<FPSystem><UASViewLevel value=\"Grey\" textID=\"%VIEW%\" /><APPLICATIONDATA id=\"DefaultPath\">" +
+                    "<DATA property=\"BackupRestore\" value=\"/bk/default\" /><DATA property=\"Configuration\" value=\"/cfg/default\" />" +
+                    "</APPLICATIONDATA></FPSystem>");
+                NewStart();
+                TpsFPSystemSettings store = new TpsFPSystemSettings(string.Empty);
+                Assert.Equal("/mine", new FPBackRestoreSysSettings().DefaultPath);
+                Assert.Equal("/cfg/default", new FPDefPathSysSettings().ConfigurationPath);
+                Assert.Equal("Hide", store.GetProperty("UASViewLevel", "level"));
+                Assert.Equal("%VIEW%", store.GetProperty("UASViewLevel", "text"));
+            }
+            finally
+            {
+                File.WriteAllText(defaults, original);
+            }
+        }
     }
 }

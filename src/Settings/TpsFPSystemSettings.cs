@@ -191,6 +191,22 @@ namespace DRAVEVIO.Robotics.Tps.Settings
 			}
 
 			/// <summary>
+			/// Returns the property list of id in hashtbl. With ignoreExisting false a new list is
+			/// added, and an id already present makes Hashtable.Add throw ArgumentException. With
+			/// true a list already loaded is reused, so its properties are merged one by one.
+			/// </summary>
+			private ArrayList GetPropertyList(TpsFPSystemSettingsDataHashTable hashtbl, string id, bool ignoreExisting)
+			{
+				if ((false == ignoreExisting) || (false == hashtbl.ContainsKey(id))) 
+				{
+					ArrayList proplist = new ArrayList();
+					hashtbl.Add(id, proplist);
+					return proplist;
+				}
+				return (ArrayList)hashtbl[id];
+			}
+
+			/// <summary>
 			/// Method for extracting data from xml file and setting the found values in a hashtable for default users.
 			/// </summary>
 			/// <param name="hashtblDefaultUser"></param>
@@ -248,20 +264,7 @@ namespace DRAVEVIO.Robotics.Tps.Settings
 													{
 														string settingsid = xmlfile.GetAttribute("id");
 
-														ArrayList settingsidlist = null;
-														// With ignoreExisting false a second DATA element
-														// with the same id makes Hashtable.Add throw
-														// ArgumentException. With true the existing list is
-														// reused and merged property by property.
-														if ((false == ignoreExisting) || (false == newuserhashtbl.ContainsKey(settingsid))) 
-														{
-															settingsidlist = new ArrayList();
-															newuserhashtbl.Add(settingsid, settingsidlist);
-														} 
-														else 
-														{
-															settingsidlist = (ArrayList)newuserhashtbl[settingsid];
-														}
+														ArrayList settingsidlist = GetPropertyList(newuserhashtbl, settingsid, ignoreExisting);
 
 														while(xmlfile.Read() && XmlNodeType.EndElement!=xmlfile.NodeType)
 														{
@@ -380,11 +383,9 @@ namespace DRAVEVIO.Robotics.Tps.Settings
 										if (xmlfile.Name == "APPLICATIONDATA")
 										{
 											string id = xmlfile.GetAttribute("id");
-											ArrayList proplist = new ArrayList();
-											// Add throws on a duplicate id. That exception is
-											// wrapped by the outer catch and the rest of this file
-											// is not read.
-											hashtblDefaultUser.Add(id, proplist);
+											// With ignoreExisting an id already loaded keeps its list,
+											// and only properties new to it are added.
+											ArrayList proplist = GetPropertyList(hashtblDefaultUser, id, ignoreExisting);
 
 											while(xmlfile.Read() && XmlNodeType.EndElement!=xmlfile.NodeType)
 											{
@@ -406,7 +407,14 @@ namespace DRAVEVIO.Robotics.Tps.Settings
 														// empty list.
 														if (property != null && data != null)
 														{
-															proplist.Add(new TpsFPSystemSettingsDataProperty(property, data, storagetype));
+															if (false == ignoreExisting) 
+															{
+																proplist.Add(new TpsFPSystemSettingsDataProperty(property, data, storagetype));
+															} 
+															else 
+															{
+																SetProperty(hashtblDefaultUser, proplist, id, property, data, storagetype, false);
+															}
 														}
 													}
 													else 
@@ -420,31 +428,31 @@ namespace DRAVEVIO.Robotics.Tps.Settings
 										{
 											//Now we have a generic tag looking like this <topstatusbar textID="%APP_INFO_BANNER/PRODUCT%" value="SoftPointer" type="text" />
 											string id = xmlfile.Name;
-											ArrayList proplist = new ArrayList();
 											// The element name itself becomes the id. Its
 											// attributes are renamed: textID becomes "text", and
 											// value becomes "level" for UASViewLevel but "dll" for
-											// every other element.
-											hashtblDefaultUser.Add(id, proplist);
+											// every other element. With ignoreExisting an id already
+											// loaded keeps its list and its values.
+											ArrayList proplist = GetPropertyList(hashtblDefaultUser, id, ignoreExisting);
 											
 											string textid = xmlfile.GetAttribute("textID");
 											string propvalue = xmlfile.GetAttribute("value");
 											string proptype = xmlfile.GetAttribute("type");
 
-											if (textid != null) {proplist.Add(new TpsFPSystemSettingsDataProperty("text", textid, TpsFPSystemSettingsType.XMLAttrubute));}
+											if (textid != null) {SetProperty(hashtblDefaultUser, proplist, id, "text", textid, TpsFPSystemSettingsType.XMLAttrubute, false);}
 											if (propvalue != null) 
 											{
 												if (id == "UASViewLevel")
 												{
-													proplist.Add(new TpsFPSystemSettingsDataProperty("level", propvalue, TpsFPSystemSettingsType.XMLAttrubute));
+													SetProperty(hashtblDefaultUser, proplist, id, "level", propvalue, TpsFPSystemSettingsType.XMLAttrubute, false);
 												} 
 												else 
 												{
-													proplist.Add(new TpsFPSystemSettingsDataProperty("dll", propvalue, TpsFPSystemSettingsType.XMLAttrubute));
+													SetProperty(hashtblDefaultUser, proplist, id, "dll", propvalue, TpsFPSystemSettingsType.XMLAttrubute, false);
 												}
 											
 											}
-											if (proptype != null) {proplist.Add(new TpsFPSystemSettingsDataProperty("type", proptype, TpsFPSystemSettingsType.XMLAttrubute));}
+											if (proptype != null) {SetProperty(hashtblDefaultUser, proplist, id, "type", proptype, TpsFPSystemSettingsType.XMLAttrubute, false);}
 
 											if (!xmlfile.IsEmptyElement)
 											{
