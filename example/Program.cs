@@ -7,7 +7,7 @@ namespace DRAVEVIO.Robotics.Tps.Example
     /// <summary>
     /// A pendant screen's configuration block: one IO element whose v attribute holds the value.
     /// </summary>
-    class IOConfig : ITpsFPConfigXML
+    public class IOConfig : ITpsFPConfigXML
     {
         public string Value;
 

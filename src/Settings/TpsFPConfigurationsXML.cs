@@ -280,13 +280,10 @@ namespace DRAVEVIO.Robotics.Tps.Settings
                 // gets copied.
                 writer.Flush();
                 writer.Close();
-                if (Environment.OSVersion.Platform == PlatformID.WinCE)
-                {
-                    // Only on Windows CE is the result saved back to the controller. On other
-                    // platforms the temporary file is deleted without being copied, so _confUrl is
-                    // not changed.
-                    _dclFile.SaveFile(newFile, _confUrl);
-                }
+                // The reader lets go of the file it reads before the result is saved back to the
+                // controller, on every platform as in CreateNewConfigFile.
+                reader.Close();
+                _dclFile.SaveFile(newFile, _confUrl);
                 // Deletion happens only on success. After an exception the temporary file and an
                 // open writer can remain.
                 System.IO.File.Delete(newFile);
@@ -336,7 +333,7 @@ namespace DRAVEVIO.Robotics.Tps.Settings
                 writer.WriteEndElement();
                 writer.Flush();
                 writer.Close();
-                // Unlike WriteConfiguration, this saves to the controller on every platform.
+                // This saves to the controller on every platform.
                 _dclFile.SaveFile(newFile, _confUrl);
                 System.IO.File.Delete(newFile);
             }
