@@ -128,8 +128,8 @@ namespace DRAVEVIO.Robotics.Tps.Settings
                     {
                         if (reader.Name == "FP")
                         {
-                            // The loop scans only direct children of FP and stops at the first end
-                            // tag, which is FP's own end tag, or the end of an empty child.
+                            // The loop scans only direct children of FP and stops at FP's own end
+                            // tag.
                             while (reader.Read() && reader.NodeType != XmlNodeType.EndElement)
                             {
                                 if (reader.NodeType == XmlNodeType.Element)
@@ -148,9 +148,10 @@ namespace DRAVEVIO.Robotics.Tps.Settings
                                             break;
                                         }
                                     }
-                                    // Skip moves past the whole unmatched element, so nested USER
-                                    // elements are never considered.
-                                    reader.Skip();
+                                    // The unmatched element is passed over up to its own end, so
+                                    // nested USER elements are never considered and the loop's
+                                    // Read reaches the next sibling.
+                                    reader.ReadSubtree().Close();
                                 }
                             }
                         }
@@ -217,15 +218,20 @@ namespace DRAVEVIO.Robotics.Tps.Settings
                 writer.Formatting = Formatting.Indented;
                 writer.WriteStartDocument();
                 // parse the xml
-                while(reader.Read())
+                // Skip and WriteNode already leave the reader on the next sibling, so the loops
+                // read on only when nothing was copied or skipped.
+                bool moved = false;
+                while(moved || reader.Read())
                 {
+                    moved = false;
                     if (reader.NodeType == XmlNodeType.Element)
                     {
                         if (reader.Name == "FP")
                         {
                             writer.WriteStartElement("FP");
-                            while (reader.Read() && reader.NodeType != XmlNodeType.EndElement)
+                            while ((moved || reader.Read()) && reader.NodeType != XmlNodeType.EndElement)
                             {
+                                moved = false;
                                 if (reader.NodeType == XmlNodeType.Element)
                                 {
                                     if (reader.Name == "USER")
@@ -240,9 +246,6 @@ namespace DRAVEVIO.Robotics.Tps.Settings
                                             this._iFpConf.WriteConfigurations(writer);
                                             writer.WriteEndElement();
                                             exists = true;
-                                            // Skip already moves to the next sibling, while the
-                                            // loop's Read advances once more. A node directly
-                                            // after a replaced USER can therefore be missed.
                                             reader.Skip();
                                         }
                                         else
@@ -254,10 +257,12 @@ namespace DRAVEVIO.Robotics.Tps.Settings
                                     {
                                         writer.WriteNode(reader, false);
                                     }
+                                    moved = true;
                                 }
                                 else if (reader.NodeType == XmlNodeType.Comment)
                                 {
                                     writer.WriteNode(reader, false);
+                                    moved = true;
                                 }
                             }
                             // If no USER matched, the user is appended as the last child of FP.
@@ -274,6 +279,7 @@ namespace DRAVEVIO.Robotics.Tps.Settings
                     else if(reader.NodeType == XmlNodeType.Comment)
                     {
                         writer.WriteNode(reader,false);
+                        moved = true;
                     }
                 }
                 // The writer is flushed and closed before saving, so the complete file is what
@@ -284,8 +290,8 @@ namespace DRAVEVIO.Robotics.Tps.Settings
                 // controller, on every platform as in CreateNewConfigFile.
                 reader.Close();
                 _dclFile.SaveFile(newFile, _confUrl);
-                // Deletion happens only on success. After an exception the temporary file and an
-                // open writer can remain.
+                // Deletion happens only on success. After an exception the temporary file can
+                // remain; the writer is closed in finally.
                 System.IO.File.Delete(newFile);
             }
             catch (DRAVEVIO.Robotics.Dcl.GeneralException gex)
@@ -300,11 +306,15 @@ namespace DRAVEVIO.Robotics.Tps.Settings
             {
                 if (reader != null)
                     reader.Close();
+                // An error while closing after a failure is not thrown over the one on its way.
+                if (writer != null)
+                    try { writer.Close(); } catch (System.IO.IOException) { }
             }
         }
 
         private void CreateNewConfigFile(String user)
         {
+            XmlTextWriter writer = null;
             try
             {                
                 string newFile = String.Empty;
@@ -321,7 +331,7 @@ namespace DRAVEVIO.Robotics.Tps.Settings
                 {
                     newFile = String.Format("{0}/cConf.xml", _dclFile.GetEnvironmentVariable("INTERNAL"));   
                 }
-                XmlTextWriter writer = new XmlTextWriter(newFile, System.Text.Encoding.UTF8);
+                writer = new XmlTextWriter(newFile, System.Text.Encoding.UTF8);
                 writer.Formatting = Formatting.Indented;
                 writer.WriteStartDocument();
                 // The new document has one FP root holding a single USER element for this user.
@@ -344,6 +354,12 @@ namespace DRAVEVIO.Robotics.Tps.Settings
             catch (Exception e)
             {
                 DRAVEVIO.Robotics.Dcl.ExceptionHelp.GenerateException(this, "CreateNewConfigFile", e);
+            }
+            finally
+            {
+                // An error while closing after a failure is not thrown over the one on its way.
+                if (writer != null)
+                    try { writer.Close(); } catch (System.IO.IOException) { }
             }
         }
 
