@@ -59,6 +59,32 @@ namespace DRAVEVIO.Robotics.Tps.Tests
         }
 
         [Fact]
+        public void CompactFilesAndEmptyElementsLoseNoSettings()
+        {
+            File.WriteAllText(Path.Combine(Home, "FPSystem.xml"), "<FPSystem><APPLICATIONDATA id=\"Empty\"/><APPLICATIONDATA id=\"DefaultPath\">" +
+                "<Note/><DATA property=\"RapidPrograms\" value=\"/hd/progs\"/></APPLICATIONDATA></FPSystem>");
+            File.WriteAllText(Path.Combine(Home, "progKeys.xml"), "<ProgrammableKeys><Note/><key name=\"1\" type=\"Output\"/></ProgrammableKeys>");
+            File.WriteAllText(Path.Combine(Internal, "FPSystem.xml"), "<FP><Note/><USER name=\"\"><DATA id=\"Raw\"><PROP name=\"x\"><a>1</a></PROP>" +
+                "<PROP name=\"y\" value=\"2\"/></DATA><DATA id=\"None\"/><DATA id=\"Next\"><Note/><PROP name=\"z\" value=\"3\"/></DATA></USER>" +
+                "<USER name=\"bob\"/><USER name=\"alice\"><DATA id=\"Panel\"><PROP name=\"colour\" value=\"red\"/></DATA></USER></FP>");
+
+            TpsFPSystemSettings store = new TpsFPSystemSettings(string.Empty);
+            Assert.Equal("/hd/progs", store.GetProperty("DefaultPath", "RapidPrograms"));
+            Assert.Equal("Output", store.GetProperty("Programmable 1", "type"));
+            Assert.Equal("<a>1</a>", store.GetProperty("Raw", "x"));
+            Assert.Equal("2", store.GetProperty("Raw", "y"));
+            Assert.Equal("3", store.GetProperty("Next", "z"));
+            Assert.Equal("red", new TpsFPSystemSettings("alice").GetProperty("Panel", "colour"));
+
+            // The merged store now holds the empty ids as empty DATA elements.
+            NewStart();
+            store = new TpsFPSystemSettings(string.Empty);
+            Assert.Equal("/hd/progs", store.GetProperty("DefaultPath", "RapidPrograms"));
+            Assert.Equal("3", store.GetProperty("Next", "z"));
+            Assert.Equal("red", new TpsFPSystemSettings("alice").GetProperty("Panel", "colour"));
+        }
+
+        [Fact]
         public void DefaultFileIdsMergeWithStoredOnes()
         {
             string defaults = Path.Combine(Path.GetDirectoryName(typeof(TpsFPSystemSettings).Assembly.Location), "FPSystemDefault.xml");

@@ -256,6 +256,8 @@ namespace DRAVEVIO.Robotics.Tps.Settings
 												_systemSettingsHashTableArr.Add(newuserhashtbl);
 											}
 
+											// An empty element has no end tag for the loop to stop at.
+											if (!xmlfile.IsEmptyElement)
 											while(xmlfile.Read() && XmlNodeType.EndElement!=xmlfile.NodeType)
 											{
 												if (xmlfile.NodeType == XmlNodeType.Element)
@@ -266,6 +268,8 @@ namespace DRAVEVIO.Robotics.Tps.Settings
 
 														ArrayList settingsidlist = GetPropertyList(newuserhashtbl, settingsid, ignoreExisting);
 
+														// An empty element has no end tag for the loop to stop at.
+														if (!xmlfile.IsEmptyElement)
 														while(xmlfile.Read() && XmlNodeType.EndElement!=xmlfile.NodeType)
 														{
 															if (xmlfile.NodeType == XmlNodeType.Element)
@@ -281,9 +285,14 @@ namespace DRAVEVIO.Robotics.Tps.Settings
 																		// A PROP without a value attribute keeps its child
 																		// markup as raw XML and is marked XMLData, so
 																		// StoreSettings writes it back as node content and
-																		// not as an attribute. ReadInnerXml leaves the
-																		// reader past the end tag.
-																		propvalue = xmlfile.ReadInnerXml();
+																		// not as an attribute. Read through a subtree, the
+																		// reader stops on the end tag, so the loop's Read
+																		// reaches the next sibling.
+																		using (XmlReader prop = xmlfile.ReadSubtree())
+																		{
+																			prop.Read();
+																			propvalue = prop.ReadInnerXml();
+																		}
 																		storagetype = TpsFPSystemSettingsType.XMLData;
 																	} 
 																	else if (!xmlfile.IsEmptyElement)
@@ -309,21 +318,21 @@ namespace DRAVEVIO.Robotics.Tps.Settings
 																} 
 																else 
 																{
-																	xmlfile.Skip();
+																	xmlfile.ReadSubtree().Close();
 																}
 															}
 														}
 													}
 													else 
 													{
-														xmlfile.Skip();
+														xmlfile.ReadSubtree().Close();
 													}
 												}
 											}
 										}
 										else 
 										{
-											xmlfile.Skip();
+											xmlfile.ReadSubtree().Close();
 										}
 									}
 								}
@@ -369,7 +378,7 @@ namespace DRAVEVIO.Robotics.Tps.Settings
 										}
 										else 
 										{
-											xmlfile.Skip();
+											xmlfile.ReadSubtree().Close();
 										}
 									}
 								}
@@ -387,6 +396,8 @@ namespace DRAVEVIO.Robotics.Tps.Settings
 											// and only properties new to it are added.
 											ArrayList proplist = GetPropertyList(hashtblDefaultUser, id, ignoreExisting);
 
+											// An empty element has no end tag for the loop to stop at.
+											if (!xmlfile.IsEmptyElement)
 											while(xmlfile.Read() && XmlNodeType.EndElement!=xmlfile.NodeType)
 											{
 												if (xmlfile.NodeType == XmlNodeType.Element)
@@ -419,7 +430,7 @@ namespace DRAVEVIO.Robotics.Tps.Settings
 													}
 													else 
 													{
-														xmlfile.Skip();
+														xmlfile.ReadSubtree().Close();
 													}
 												}
 											}
@@ -666,9 +677,9 @@ namespace DRAVEVIO.Robotics.Tps.Settings
 
 			public void StoreSettings() 
 			{
+				XmlTextWriter xmlfile = null;
 				try 
 				{
-					XmlTextWriter xmlfile = null;
 
 					// On WinCE the file is written locally and then copied to the INTERNAL path on
 					// the controller. On other platforms it is written straight to the INTERNAL
@@ -687,6 +698,8 @@ namespace DRAVEVIO.Robotics.Tps.Settings
 					xmlfile.WriteComment("Comments: Settings for the FlexPendant.");
 
 					xmlfile.WriteStartElement("FP");
+					// SetProperty takes the same lock, so the tables cannot change while written.
+					lock(this)
 					foreach(TpsFPSystemSettingsDataHashTable hashtbl in _systemSettingsHashTableArr) 
 					{
 						xmlfile.WriteStartElement("USER");
@@ -738,6 +751,12 @@ namespace DRAVEVIO.Robotics.Tps.Settings
 				{
 					ExceptionHelp.GenerateException(this, "StoreSettings", ex);
 				}
+				finally 
+				{
+					// An error while closing after a failure is not thrown over the one on its way.
+					if (null != xmlfile) 
+						try { xmlfile.Close(); } catch (IOException) { }
+				}
 			}
 
 
@@ -748,8 +767,7 @@ namespace DRAVEVIO.Robotics.Tps.Settings
 
 				try 
 				{
-					// This lock protects lookups against a concurrent SetProperty. StoreSettings
-					// enumerates the tables without taking the lock.
+					// This lock protects lookups against a concurrent SetProperty or StoreSettings.
 					lock(this) 
 					{
 						// First get the hashtable for this user
