@@ -511,7 +511,7 @@ namespace DRAVEVIO.Robotics.Tps.Settings
                 try 
                 {
                     bool dataFound = false;
-                    string fpSettingsXML_onctrl = string.Empty;
+                    string fpSettingsXML_onctrl_old = string.Empty;
                     string progKeysXML_onctrl = string.Empty;
 
 
@@ -525,7 +525,7 @@ namespace DRAVEVIO.Robotics.Tps.Settings
 
                     string exeDir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
                     // Paths are built with "/" as the separator.
-                    string fpSettingsDefautl = string.Format("{0}/FPSystemDefault.xml", exeDir);
+                    string fpSettingsDefault = string.Format("{0}/FPSystemDefault.xml", exeDir);
 
                     // Generate local data
                     _fpSettingsXML_local = string.Format("{0}/FPSystem.xml", exeDir);
@@ -542,7 +542,7 @@ namespace DRAVEVIO.Robotics.Tps.Settings
                         // FPSystem.xml and progKeys.xml. An empty variable gives a path such as
                         // "/FPSystem.xml".
                         _fpSettingsXML_onctrl = internalValue + "/FPSystem.xml";
-                        fpSettingsXML_onctrl = HomeValue + "/FPSystem.xml";
+                        fpSettingsXML_onctrl_old = HomeValue + "/FPSystem.xml";
                         progKeysXML_onctrl = HomeValue + "/progKeys.xml";
 
                         _systemSettingsHashTableArr = new ArrayList();
@@ -557,17 +557,17 @@ namespace DRAVEVIO.Robotics.Tps.Settings
                                 // On WinCE each controller file is first copied to the local
                                 // FPSystem.xml and parsed from there. Every source reuses that one
                                 // local path, so it is overwritten at each step.
-                                filesys.GetFileUsingPath(fpSettingsXML_onctrl, _fpSettingsXML_local);                               
+                                filesys.GetFileUsingPath(fpSettingsXML_onctrl_old, _fpSettingsXML_local);                               
                                 ExtractDataFromXMLFile(hashtblDefaultUser, _fpSettingsXML_local, false);
                             } 
                             else 
                             {
-                                ExtractDataFromXMLFile(hashtblDefaultUser, fpSettingsXML_onctrl, false);
+                                ExtractDataFromXMLFile(hashtblDefaultUser, fpSettingsXML_onctrl_old, false);
                             }
                             dataFound = true;
                             // The legacy file is removed only after it was parsed without an
                             // exception, so a failed read leaves it in HOME for the next start.
-                            filesys.RemoveFile(fpSettingsXML_onctrl);
+                            filesys.RemoveFile(fpSettingsXML_onctrl_old);
                         } 
                         catch(GeneralException genex) 
                         {
@@ -655,7 +655,7 @@ namespace DRAVEVIO.Robotics.Tps.Settings
                         // in the default settings that are new and add them to the default
                         // list. These wont be the correct values for the users but it is 
                         // better then no values at all.
-                        ExtractDataFromXMLFile(hashtblDefaultUser, fpSettingsDefautl, true);
+                        ExtractDataFromXMLFile(hashtblDefaultUser, fpSettingsDefault, true);
                         
                         // Only rewrite the merged file when a legacy source (FPSystem.xml or
                         // progKeys.xml in HOME) was read; that data has already been removed from
