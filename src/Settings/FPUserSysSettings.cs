@@ -48,8 +48,7 @@ namespace DRAVEVIO.Robotics.Tps.Settings
                 int retval = 5;
                 try
                 {
-                    String val = null;
-                    val = this._fpSysSettings.GetProperty(_USERSETTINGS, _RAPIDTEXT_FONTINDEX);
+                    String val = this._fpSysSettings.GetProperty(_USERSETTINGS, _RAPIDTEXT_FONTINDEX);
                     if (val == null)
                     {
                         // The seeded default goes into memory only and is not stored, unlike the
@@ -102,8 +101,7 @@ namespace DRAVEVIO.Robotics.Tps.Settings
                 int retval = 1;
                 try
                 {
-                    String val = null;
-                    val = this._fpSysSettings.GetProperty(_USERSETTINGS, _FILEFILTERINDEX);
+                    String val = this._fpSysSettings.GetProperty(_USERSETTINGS, _FILEFILTERINDEX);
                     if (val == null)
                     {
                         // This default is only set in memory, as with the font index; the next

@@ -532,11 +532,8 @@ namespace DRAVEVIO.Robotics.Tps.Settings
 
                     using (FileSystem filesys = new FileSystem()) 
                     {
-                        string HomeValue = string.Empty;
-                        string internalValue = string.Empty;
-
-                        HomeValue = filesys.GetEnvironmentVariable("HOME");
-                        internalValue = filesys.GetEnvironmentVariable("INTERNAL");
+                        string HomeValue = filesys.GetEnvironmentVariable("HOME");
+                        string internalValue = filesys.GetEnvironmentVariable("INTERNAL");
 
                         // INTERNAL holds the merged settings file, while HOME holds the legacy
                         // FPSystem.xml and progKeys.xml. An empty variable gives a path such as
@@ -771,8 +768,6 @@ namespace DRAVEVIO.Robotics.Tps.Settings
 					lock(this) 
 					{
 						// First get the hashtable for this user
-						defaulthashtbl = null;
-						userhashtbl = null;
 						foreach(TpsFPSystemSettingsDataHashTable h in _systemSettingsHashTableArr) 
 						{
 							// The named user table wins over the default table. An empty user only
