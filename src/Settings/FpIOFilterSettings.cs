@@ -884,11 +884,11 @@ namespace DRAVEVIO.Robotics.Tps.Settings
 				ExceptionHelp.GenerateException("FPAppSysSettings.cs", "_setAndStoreDigOutNameFilter", e);
 			}
 		}
-		private void _setAndStoreAnalogInNameFilter(string AnalagInName)
+		private void _setAndStoreAnalogInNameFilter(string AnalogInName)
 		{
 			try
 			{
-				_fpSys.SetProperty(_IOFILTER, _AIFILTER, AnalagInName);
+				_fpSys.SetProperty(_IOFILTER, _AIFILTER, AnalogInName);
 				_fpSys.StoreSettings();
 			}
 			catch (GeneralException ge)
